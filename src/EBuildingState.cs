@@ -1,0 +1,10 @@
+public enum EBuildingState
+{
+    /// <summary>
+    /// Empty is 0, the value of an unset EBuildingState.
+    /// </summary>
+    Empty,
+    Construct,
+    EndOfBuild,
+    Stay,
+}

@@ -1,0 +1,7 @@
+public enum EFISH_STATE
+{
+    /// <summary>
+    /// Its only member is None, value 0.
+    /// </summary>
+    None,
+}

@@ -1,0 +1,10 @@
+public enum EMenuState
+{
+    /// <summary>
+    /// Openning is 0, so an unset EMenuState reads as Openning.
+    /// </summary>
+    Openning,
+    Open,
+    Closing,
+    Close,
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+
+public class GameDefine
+{
+    public static int AltarFishChangeDays = 2;        // 2일 마다 신호새우 변경
+    public static int FastBuildCostForHour = 60;      // 1시간 마다 바로완료 요구 비용
+    /// <summary>
+    /// Compared against existing upgrade spending before a first-floor building is allowed.
+    /// </summary>
+    public static int F1BuildHigherCost = 1500;        // 1층 건물을 짓기 위해 필요한 기존 건물의 업그레이드 최소 비용
+    public static int F2BuildHigherCost = 2000;        // 2층 건물을 짓기 위해 필요한 기존 건물의 업그레이드 최소 비용
+
+    public static float F1BuildTimeH = 1.0f;           // 1층 건물을 짓기위해 최소 시간
+    public static float F2BuildTimeH = 1.5f;           
+    public static float F3BuildTimeH = 2.0f;           
+
+    public static int AdoptCatRefreshTimeH = 3;         // 3시간 에 한번씩 새로운 풀에 4명의 고양이가 항해를 나가려 안달
+    public static int GetPortRewardWaitingTimeH = 3;   // 고양이 들어오기 까지 걸리는 시간
+
+    public static Color YesBtnColor = new Color(1.0f, 0.6745098f, 0.6745098f);     // ffacac
+    public static Color NoBtnColor = new Color(0.7647059f, 0.8352941f, 1.0f);      // c3d5ff
+    
+    public static string GetCurrencyImgName(ECurrencyType _type)
+    {
+        switch (_type)
+        {
+            case ECurrencyType.Fish:  return "Goods_Fish";
+            case ECurrencyType.Pearl: return "Goods_Pearl";
+        }
+
+        // Unlisted currency types fall back to the fish icon.
+        return "Goods_Fish";
+    }
+
+    public static int GetSpecialCatStartId(ELandType _type)
+    {
+        switch (_type)
+        {
+            case ELandType.Sand:       return 100;
+            case ELandType.Whale:      return 200;
+            case ELandType.Pirate:     return 300;
+            case ELandType.BeigeRock:  return 400;
+            case ELandType.Ice:        return 500;
+            case ELandType.Space:      return 600; 
+            case ELandType.Snack:      return 700; 
+        }
+
+        // Land types not listed give 0, which is no special cat ID range.
+        return 0;
+    }
+
+    /// <summary>
+    /// Each type is worth twice the one before, from 2 for Type_1 to 32768 for Type_15; unlisted
+    /// types are worth 0.
+    /// </summary>
+    public static int GetFishValue(EFISH_TYPE _type)
+    {
+        switch (_type)
+        {
+            case EFISH_TYPE.Type_1: return 2;
+            case EFISH_TYPE.Type_2: return 4;
+            case EFISH_TYPE.Type_3: return 8;
+            case EFISH_TYPE.Type_4: return 16;
+            case EFISH_TYPE.Type_5: return 32;
+            case EFISH_TYPE.Type_6: return 64;
+            case EFISH_TYPE.Type_7: return 128;
+            case EFISH_TYPE.Type_8: return 256;
+            case EFISH_TYPE.Type_9: return 512;
+            case EFISH_TYPE.Type_10: return 1024;
+            case EFISH_TYPE.Type_11: return 2048;
+            case EFISH_TYPE.Type_12: return 4096;
+            case EFISH_TYPE.Type_13: return 8192;
+            case EFISH_TYPE.Type_14: return 16384;
+            case EFISH_TYPE.Type_15: return 32768;
+        }
+
+        return 0;
+    }
+
+    /// <summary>
+    /// Sprite names are zero-based two-digit numbers, one below the type number; unlisted types
+    /// show the bubble sprite.
+    /// </summary>
+    public static string GetFishSpriteName(EFISH_TYPE _type)
+    {
+        switch (_type)
+        {
+            case EFISH_TYPE.Type_1: return "00";
+            case EFISH_TYPE.Type_2: return "01";
+            case EFISH_TYPE.Type_3: return "02";
+            case EFISH_TYPE.Type_4: return "03";
+            case EFISH_TYPE.Type_5: return "04";
+            case EFISH_TYPE.Type_6: return "05";
+            case EFISH_TYPE.Type_7: return "06";
+            case EFISH_TYPE.Type_8: return "07";
+            case EFISH_TYPE.Type_9: return "08";
+            case EFISH_TYPE.Type_10: return "09";
+            case EFISH_TYPE.Type_11: return "10";
+            case EFISH_TYPE.Type_12: return "11";
+            case EFISH_TYPE.Type_13: return "12";
+            case EFISH_TYPE.Type_14: return "13";
+            case EFISH_TYPE.Type_15: return "14";
+        }
+
+        return "bubble";
+    }
+
+    /// <summary>
+    /// Builds a text lookup key from the enum name, so renaming an enum member changes the key.
+    /// </summary>
+    public static string GetBuildingName(EBuildingType _type)
+    {
+        return string.Format("Name_{0}", _type.ToString());
+    }
+
+    public static string GetBuildingExplain(EBuildingType _type)
+    {
+        return string.Format("Explain_{0}", _type.ToString());
+    }
+}

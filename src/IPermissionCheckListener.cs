@@ -1,0 +1,9 @@
+using System;
+
+internal interface IPermissionCheckListener
+{
+    event EventHandler<CheckEventArgs> OnExplain;
+    event EventHandler<CheckEventArgs> OnNonExplain;
+    event EventHandler<CheckEventArgs> OnAlready;
+    event EventHandler<ErrorEventArgs> OnFailed;
+}

@@ -1,0 +1,6 @@
+using System;
+
+internal interface IPermissionResultListener
+{
+    event EventHandler<ResultEventArgs> OnResult;
+}
