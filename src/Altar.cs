@@ -144,7 +144,7 @@ public class Altar : MonoBehaviour
         {
             // In create mode the panel first scrolls to the altar so the medal animation is on
             // screen.
-            if (UIManager.instance.Mode == EUIMODE.MODE_CREATE)
+            if (GameManager.instance.IslandMgr.IsCreateMode)
                 GameManager.instance.IslandMgr.MoveUsingSpringPanel((int)EHamelQuest.PrologueMain_8_Altar);
 
             if (true == GameClear.gameObject.activeSelf)

@@ -36,4 +36,5 @@ public enum CatState
     Play,
     Sit,
     Sleep,
+    Adopting,
 }

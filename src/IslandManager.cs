@@ -628,7 +628,7 @@ public class IslandManager : MonoBehaviour
 		StartCoroutine(StartAdoptTween(bAdoptMode));
 
 		// The UI mode switches straight away, before the slide finishes.
-		MonoSingleton<UIManager>.instance.ChangeUIMode((bAdoptMode == true) ? UIMode.AdoptCat : UIMode.Normal);
+		MonoSingleton<UIManager>.instance.ChangeUIMode((bAdoptMode == true) ? UIMode.Adopt : UIMode.Default);
 	}
 
 	System.Collections.IEnumerator StartAdoptTween(bool _On)

@@ -420,7 +420,7 @@ public class PopUpCatAdopt : PopUp
 
     void Callback_Adopt(EPurchaseResult _PurchaseCallBack)
     {
-        if (_PurchaseCallBack == EPurchaseResult.Success)
+        if (_PurchaseCallBack == EPurchaseResult.Purchased)
         {
             // The bought cat's object is handed to the boat effect, so the seat is cleared without
             // destroying it.
@@ -493,7 +493,7 @@ public class PopUpCatAdopt : PopUp
             // The offer is only renewed after the Pearl purchase succeeds.
             AdoptRefresh.RequestBuy((_result) =>
             {
-                if (_result == EPurchaseResult.Success)
+                if (_result == EPurchaseResult.Purchased)
                 {
                     RefreshEvent();
                 }

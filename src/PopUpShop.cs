@@ -67,7 +67,7 @@ public class PopUpShop : PopUp
 			// sends the player there.
 			Application.OpenURL("https://www.facebook.com/ExampleGameStudio/");
 				    
-			if(EPurchaseResult.SUCCESS == _result)
+			if(EPurchaseResult.Purchased == _result)
 			{
 				Init_SpecialBtns();
 				MonoSingleton<GameManager>.instance.AddPurchasedList(facebook.ProductType);

@@ -74,7 +74,7 @@ public class PopUpSkillShop : PopUp
         // pop-up.
         PurchaserObj_specialskillbox.RequestBuy((_PurchaseCallBack) =>
         {
-            if (_PurchaseCallBack == EPurchaseResult.SUCCESS)
+            if (_PurchaseCallBack == EPurchaseResult.Purchased)
             {
             }
         }

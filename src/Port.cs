@@ -114,7 +114,7 @@ public class Port : MonoBehaviour
 
 	public void OnClick()
 	{
-		if(MonoSingleton<UIManager>.instance.Mode == UIMode.Normal)
+		if(MonoSingleton<UIManager>.instance.Mode == UIMode.Default)
 		{
 			MonoSingleton<UIManager>.instance.PopUpMgr.CreatePopUpPortReward((bool _reward)=>
 			{

@@ -1,0 +1,20 @@
+public enum EFISH_TYPE
+{
+    None,
+    Type_1,
+    Type_2,
+    Type_3,
+    Type_4,
+    Type_5,
+    Type_6,
+    Type_7,
+    Type_8,
+    Type_9,
+    Type_10,
+    Type_11,
+    Type_12,
+    Type_13,
+    Type_14,
+    Type_15,
+    Type_Max,
+}

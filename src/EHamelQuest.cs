@@ -1,0 +1,4 @@
+public enum EHamelQuest
+{
+    PrologueMain_8_Altar,
+}
