@@ -5,7 +5,8 @@ public class GameDefine
     public static int AltarFishChangeDays = 2;        // 2일 마다 신호새우 변경
     public static int FastBuildCostForHour = 60;      // 1시간 마다 바로완료 요구 비용
     /// <summary>
-    /// Compared against existing upgrade spending before a first-floor building is allowed.
+    /// Fish to raise a finished building one floor: F1 to F2 costs F1BuildHigherCost, F2 to F3
+    /// costs F2BuildHigherCost.
     /// </summary>
     public static int F1BuildHigherCost = 1500;        // 1층 건물을 짓기 위해 필요한 기존 건물의 업그레이드 최소 비용
     public static int F2BuildHigherCost = 2000;        // 2층 건물을 짓기 위해 필요한 기존 건물의 업그레이드 최소 비용

@@ -90,7 +90,7 @@ public class IslandManager : MonoBehaviour
 				continue;
 			}
 
-			// A building type not listed below falls through to zone index 0.
+			// Every island's types are listed below by their place in its block, as PopUpBook.Init_Tower reads them.
 			int iBuildingsIndex = 0;
 
 			switch(m_cIslandData.listGroundData[i].BuildingType)
@@ -101,6 +101,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_House:
 				case EBuildingType.Ice_House:
 				case EBuildingType.Space_House:
+				case EBuildingType.Snack_House:
 				{
 					iBuildingsIndex = (int)EBuildingZone.EllieHouse;
 				}
@@ -111,6 +112,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Colosseum:
 				case EBuildingType.Ice_Cafe:
 				case EBuildingType.Space_Antenna:
+				case EBuildingType.Snack_Hat:
 				{
 					iBuildingsIndex = (int)EBuildingZone.LucyHouse;
 				}
@@ -121,6 +123,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Statue:
 				case EBuildingType.Ice_Snowman:
 				case EBuildingType.Space_Garden:
+				case EBuildingType.Snack_Restaurant:
 				{
 					iBuildingsIndex = (int)EBuildingZone.FoodMarket;
 				}
@@ -131,6 +134,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Temple:
 				case EBuildingType.Ice_HotSpring:
 				case EBuildingType.Space_Solar:
+				case EBuildingType.Snack_Cake:
 				{
 					iBuildingsIndex = (int)EBuildingZone.LuxuryHouse;
 				}
@@ -141,6 +145,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Hat:
 				case EBuildingType.Ice_Hat:
 				case EBuildingType.Space_Hat:
+				case EBuildingType.Snack_Candy:
 				{
 					iBuildingsIndex = (int)EBuildingZone.Hat;
 				}
@@ -151,6 +156,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Restaurant:
 				case EBuildingType.Ice_Restaurant:
 				case EBuildingType.Space_Restaurant:
+				case EBuildingType.Snack_Cocktail:
 				{
 					iBuildingsIndex = (int)EBuildingZone.Restaurant;
 				}
@@ -161,6 +167,7 @@ public class IslandManager : MonoBehaviour
 				case EBuildingType.BeigeRock_Fountain:
 				case EBuildingType.Ice_Wool:
 				case EBuildingType.Space_SpaceShip:
+				case EBuildingType.Snack_Fountain:
 				{
 					iBuildingsIndex = (int)EBuildingZone.Tree;
 				}
