@@ -36,6 +36,12 @@ public class FishCellManager : MonoBehaviour
 	static readonly Vector3[] ShakeOffsets = { new Vector3(8f, 0f, 0f), new Vector3(-8f, 0f, 0f), new Vector3(0f, 6f, 0f), new Vector3(0f, -6f, 0f) };
 	const float ShakeTime = 0.3f;
 
+	void Awake()
+	{
+		// 새 씬: 이전 씬의 구독자를 버린다 (구독은 모두 Start 에서 한다)
+		OnEventSkillCheck = null;
+	}
+
 	public void Init()
 	{
 		// 5x5 는 칸이 25개 있을 때만, 아니면 4x4

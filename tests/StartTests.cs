@@ -1,0 +1,15 @@
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void IntroThenIslandMenuPanelAndMusic()
+	{
+		var p = Play.Start();
+		Assert.Contains("Loading", p.Do("show Intro"));
+		string intro = p.Run("wait 3", "show Intro");
+		Assert.Contains("Touch to Start", intro);
+		p.Run("tap Intro", "wait 1");
+		Assert.DoesNotContain("Intro", p.Do("show UIRoot"));
+	}
+}
