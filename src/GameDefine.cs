@@ -18,6 +18,12 @@ public class GameDefine
     public static int AdoptCatRefreshTimeH = 3;         // 3시간 에 한번씩 새로운 풀에 4명의 고양이가 항해를 나가려 안달
     public static int GetPortRewardWaitingTimeH = 3;   // 고양이 들어오기 까지 걸리는 시간
 
+    public static int ShareRewardPearl = 5;            // 하루 첫 공유 보상 진주
+    public static int FacebookRewardPearl = 50;        // 페이스북 좋아요 보상 진주
+    public static int PearlToFishAmount = 10000;       // pearltofish 의 물고기 수
+    public static int SpecialSkillBoxAmount = 30;      // specialskillbox: 스킬마다 30개
+    public static int[] PearlBoxAmounts = { 100, 300, 650, 1400, 3000 };   // pearlbox_1 ~ 5 의 진주 수
+
     public static Color YesBtnColor = new Color(1.0f, 0.6745098f, 0.6745098f);     // ffacac
     public static Color NoBtnColor = new Color(0.7647059f, 0.8352941f, 1.0f);      // c3d5ff
     

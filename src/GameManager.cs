@@ -25,9 +25,6 @@ public class GameManager : MonoSingleton<GameManager>
 	public static event Action<ulong> OnEventChangeCurrency_Rod;
 	public static event Action<ulong> OnEventChangeCurrency_Nets;
 
-	// 하루 첫 공유 보상 진주.
-	const int iShareRewardPearl = 5;
-
 	ulong[] m_Currency = new ulong[Enum.GetValues(typeof(ECurrencyType)).Length];
 	List<EProductType> m_listPurchased = new List<EProductType>();
 
@@ -188,7 +185,7 @@ public class GameManager : MonoSingleton<GameManager>
 		if( CanShareReward() )
 		{
 			MonoSingleton<LocalDataManager>.instance.ShareRewardDay_Set(MonoSingleton<TimeManager>.instance.GetRealTime);
-			AddData(ECurrencyType.Pearl, iShareRewardPearl);
+			AddData(ECurrencyType.Pearl, GameDefine.ShareRewardPearl);
 		}
 	}
 	#endregion

@@ -8,12 +8,6 @@ using UnityEngine.Purchasing;
 /// </summary>
 public class PurchaserManager : MonoBehaviour
 {
-	// 진주 상자 pearlbox_1 ~ pearlbox_5 의 진주 수 (GameDefine 에 없는 값)
-	public static int[]	PearlBoxAmounts = { 100, 300, 650, 1400, 3000 };
-	public static int	PearlToFishAmount = 10000;		// pearltofish 의 물고기 수
-	public static int	SpecialSkillBoxAmount = 30;		// specialskillbox: 스킬마다 30개
-	public static int	FacebookRewardPearl = 50;		// 페이스북 좋아요 보상 진주
-
 	public void BuyProduct(EProductType _type, Action<EPurchaseResult> _callback)
 	{
 		PurchaseFailureReason? failure = StoreService.Purchase(_type.ToString());
@@ -54,19 +48,19 @@ public class PurchaserManager : MonoBehaviour
 			case EProductType.one_fishingrod_skill:		gm.AddData(ECurrencyType.Rod, 1); break;
 			case EProductType.one_fishingnets_skill:	gm.AddData(ECurrencyType.Nets, 1); break;
 			case EProductType.specialskillbox:
-				gm.AddData(ECurrencyType.Swap, SpecialSkillBoxAmount);
-				gm.AddData(ECurrencyType.Rod, SpecialSkillBoxAmount);
-				gm.AddData(ECurrencyType.Nets, SpecialSkillBoxAmount);
+				gm.AddData(ECurrencyType.Swap, GameDefine.SpecialSkillBoxAmount);
+				gm.AddData(ECurrencyType.Rod, GameDefine.SpecialSkillBoxAmount);
+				gm.AddData(ECurrencyType.Nets, GameDefine.SpecialSkillBoxAmount);
 				break;
-			case EProductType.pearltofish:				gm.AddData(ECurrencyType.Fish, PearlToFishAmount); break;
+			case EProductType.pearltofish:				gm.AddData(ECurrencyType.Fish, GameDefine.PearlToFishAmount); break;
 			case EProductType.pearlbox_1:
 			case EProductType.pearlbox_2:
 			case EProductType.pearlbox_3:
 			case EProductType.pearlbox_4:
 			case EProductType.pearlbox_5:
-				gm.AddData(ECurrencyType.Pearl, PearlBoxAmounts[_type - EProductType.pearlbox_1]);
+				gm.AddData(ECurrencyType.Pearl, GameDefine.PearlBoxAmounts[_type - EProductType.pearlbox_1]);
 				break;
-			case EProductType.facebook:					gm.AddData(ECurrencyType.Pearl, FacebookRewardPearl); break;
+			case EProductType.facebook:					gm.AddData(ECurrencyType.Pearl, GameDefine.FacebookRewardPearl); break;
 			case EProductType.no_adsbox:				gm.AddPurchasedList(_type); break;
 			default:
 				return false;
