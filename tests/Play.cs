@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityPlayer;
 using Xunit;
 
@@ -33,5 +34,22 @@ public static class Play
 	public static string Run(this Player player, params string[] commands)
 	{
 		return string.Concat(commands.Select(player.Do));
+	}
+
+	/// <summary>Puts a string into the saved game of a data folder, as an earlier play would have left it.</summary>
+	public static void Save(string dir, string key, string value)
+	{
+		string file = Path.Combine(dir, "PlayerPrefs.json");
+		JsonObject prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsObject() : new JsonObject { ["Int"] = new JsonObject(), ["Float"] = new JsonObject(), ["String"] = new JsonObject() };
+		prefs["String"][key] = value;
+		File.WriteAllText(file, prefs.ToJsonString());
+	}
+
+	/// <summary>A player whose saved game holds these currencies (e.g. "Fish", "5000").</summary>
+	public static Player Rich(string dir, params string[] currencies)
+	{
+		for (int i = 0; i + 1 < currencies.Length; i += 2)
+			Save(dir, "Currency_" + currencies[i], currencies[i + 1]);
+		return Start("--data", dir, "--cloud", Path.Combine(dir, "cloud"));
 	}
 }

@@ -11,5 +11,9 @@ public class StartTests
 		Assert.Contains("Touch to Start", intro);
 		p.Run("tap Intro", "wait 1");
 		Assert.DoesNotContain("Intro", p.Do("show UIRoot"));
+
+		string dir = Play.NewFolder();
+		var rich = Play.Rich(dir, "Fish", "5000");
+		Assert.Contains("Fish \"5,000\"", rich.Do("show Game_Menu"));
 	}
 }
