@@ -99,6 +99,7 @@ public class FishCellManager : MonoBehaviour
 		Vector2 vDrag = m_vDrag;
 		m_vDrag = Vector2.zero;
 
+		// 교환/낚싯대가 칸을 기다리는 동안 밀면 처음 고른 칸이 빈 칸이 될 수 있다
 		if(m_bPause || m_eSkill != ESkill.None)
 		{
 			return;

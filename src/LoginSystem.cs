@@ -67,28 +67,30 @@ public class LoginSystem : MonoBehaviour
 
 	public void CloudSave(string _data, Action<CloudStatus> _callback)
 	{
-		CloudStatus status = SignInService.SaveGame(CloudSlot, _data) ? CloudStatus.Complete : CloudStatus.Error;
-
-		if (null != _callback)
-			_callback(status);
+		SignInService.SaveGame(this, CloudSlot, _data, (bool _ok) =>
+		{
+			if (null != _callback)
+				_callback(_ok ? CloudStatus.Complete : CloudStatus.Error);
+		});
 	}
 
 	public void CloudLoad(Action<CloudStatus, string> _callback)
 	{
-		string strAccount;
-		string strData;
-		CloudStatus status;
+		SignInService.LoadGame(this, CloudSlot, (bool _ok, string _strAccount, string _strData) =>
+		{
+			CloudStatus status;
 
-		if (!SignInService.LoadGame(CloudSlot, out strAccount, out strData))
-			status = CloudStatus.Error;
-		else if (null == strData)
-			status = CloudStatus.ErrorNoData;
-		else if (strAccount != SignInService.PlayerId)
-			status = CloudStatus.ErrorID;	// 다른 계정이 저장한 데이터
-		else
-			status = CloudStatus.Complete;
+			if (!_ok)
+				status = CloudStatus.Error;
+			else if (null == _strData)
+				status = CloudStatus.ErrorNoData;
+			else if (_strAccount != SignInService.PlayerId)
+				status = CloudStatus.ErrorID;	// 다른 계정이 저장한 데이터
+			else
+				status = CloudStatus.Complete;
 
-		if (null != _callback)
-			_callback(status, CloudStatus.Complete == status ? strData : null);
+			if (null != _callback)
+				_callback(status, CloudStatus.Complete == status ? _strData : null);
+		});
 	}
 }

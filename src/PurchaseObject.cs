@@ -65,9 +65,12 @@ public class PurchaseObject : MonoBehaviour
 
 			default:
 				{
-					// 가격 없는 상품 (페이스북 좋아요): 보상은 처음 한 번만
+					// 가격 없는 상품 (페이스북 좋아요): 보상은 처음 한 번만, 받은 상품은 구매 목록에 남긴다
 					if (!gm.IsPurchased(ProductType))
+					{
 						gm.PurchaserManager.GiveProduct(ProductType);
+						gm.AddPurchasedList(ProductType);
+					}
 
 					Answer(_callback, EPurchaseResult.Purchased);
 				}

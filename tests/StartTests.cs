@@ -1,19 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityPlayer;
 using Xunit;
 
 public class StartTests
 {
 	[Fact]
-	public void IntroThenIslandMenuPanelAndMusic()
+	public void Start()
 	{
 		var p = Play.Start();
-		Assert.Contains("Loading", p.Do("show Intro"));
-		string intro = p.Run("wait 3", "show Intro");
-		Assert.Contains("Touch to Start", intro);
-		p.Run("tap Intro", "wait 1");
-		Assert.DoesNotContain("Intro", p.Do("show UIRoot"));
+		Assert.Contains("txtStep \"Loading...\"", p.Do("show Intro"));
+		// 준비 전의 탭은 무시된다.
+		Assert.Contains("Touch to Start", p.Run("tap Intro", "wait 3", "show Intro"));
+		p.Do("tap Intro");
+		string all = p.Do("show");
+		Assert.DoesNotContain("Intro", all);
+		Assert.Equal(5, Regex.Matches(all, @"Ground#\d").Count);
+		foreach (string s in new[] { "Altar", "Port", "BG texture=BG_Sand", "Cat_", "Fish \"0\"", "Pearl \"0\"",
+			"SkillCount#0 \"0\"", "SkillCount#1 \"0\"", "SkillCount#2 \"0\"", "playing=basic" })
+			Assert.Contains(s, all);
+		// 시작(불러오기) 뒤 10초 동안 탭이 없으면 메뉴가 사라진다.
+		Assert.DoesNotContain("alpha", p.Run("wait 5", "show Island_Menu"));
+		Assert.Matches(@"Island_Menu alpha=0\s", p.Run("wait 4", "show Island_Menu"));
+	}
 
+	[Fact]
+	public void CatsWander()
+	{
 		string dir = Play.NewFolder();
-		var rich = Play.Rich(dir, "Fish", "5000");
-		Assert.Contains("Fish \"5,000\"", rich.Do("show Game_Menu"));
+		var p = Play.Start("--data", dir, "--cloud", dir + "/cloud");
+		p.Run("wait 3", "tap Intro");
+		CatManager cats = Player.Find("CatMgr").GetComponent<CatManager>();
+		Assert.Equal(280f, cats.MoveMaxX);
+		var seen = new HashSet<Vector3>();
+		for (int i = 0; i < 40; i++)
+		{
+			p.Do("wait 2");
+			Vector3 v = cats.CatObjects[0].transform.localPosition;
+			Assert.InRange(v.x, 0f, cats.MoveMaxX);
+			Assert.InRange(v.y, 0f, cats.MoveMaxY);
+			seen.Add(v);
+		}
+		Assert.True(seen.Count > 5, "the cat stays put");
+
+		string list = Cats(p.Do("show CatMgr"));
+		p.Do("quit");
+		var again = Play.Start("--data", dir, "--cloud", dir + "/cloud");
+		Assert.Equal(list, Cats(again.Run("wait 3", "tap Intro", "show CatMgr")));
+	}
+
+	static string Cats(string _show)
+	{
+		return string.Join(",", Regex.Matches(_show, @"Cat_\d+").Select(m => m.Value));
+	}
+
+	[Fact]
+	public void PopUpBoxAnswersThroughItsCallback()
+	{
+		var p = Play.Start();
+		p.Run("wait 3", "tap Intro", "tap Island_Menu/option");
+		var answers = new List<bool>();
+		PopUpManager mgr = MonoSingleton<UIManager>.instance.PopUpMgr;
+		for (int i = 0; i < 2; i++)
+		{
+			mgr.CreatePopUpBox("T", "C", "Y", "N", answers.Add);
+			string box = p.Run("wait 0.1", "show PopUpBox");
+			// 열린 옵션 위에, 닫힌 상자는 목록에서 빠지므로 매번 같은 깊이.
+			Assert.Contains("PopUpBox depth=20", box);
+			Assert.Contains("Title \"T\"", box);
+			p.Do(i == 0 ? "tap PopUpBox/Btn_Yes" : "tap PopUpBox/Btn_No");
+			Assert.Contains("no active object", p.Run("wait 0.1", "show PopUpBox"));
+		}
+		Assert.Equal(new[] { true, false }, answers);
+
+		mgr.CreatePopUpBox("T", "C", "Y", "", null, BoxBtnType.One);
+		Assert.DoesNotContain("Btn_No", p.Run("wait 0.1", "show PopUpBox"));
+		Assert.Contains("no active object", p.Run("tap PopUpBox/Btn_Yes", "wait 0.1", "show PopUpBox"));
 	}
 }

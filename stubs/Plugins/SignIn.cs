@@ -1,4 +1,6 @@
 // Stand-in for Google Play Games: sign-in, achievements, leaderboards and cloud saves, kept as files in CloudFolder.
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -77,8 +79,30 @@ public static class SignInService
 		return Path.Combine(CloudFolder, "save-" + _slot + ".txt");
 	}
 
+	// a cloud call answers after a second of game time, as over the network; the host runs the wait
+	public static void SaveGame(MonoBehaviour _host, string _slot, string _data, Action<bool> _done)
+	{
+		_host.StartCoroutine(Answer(() => _done(Write(_slot, _data))));
+	}
+
+	public static void LoadGame(MonoBehaviour _host, string _slot, Action<bool, string, string> _done)
+	{
+		_host.StartCoroutine(Answer(() =>
+		{
+			string account, data;
+			bool ok = Read(_slot, out account, out data);
+			_done(ok, account, data);
+		}));
+	}
+
+	static IEnumerator Answer(Action _answer)
+	{
+		yield return new WaitForSeconds(1f);
+		_answer();
+	}
+
 	// false when not signed in or the write fails
-	public static bool SaveGame(string _slot, string _data)
+	static bool Write(string _slot, string _data)
 	{
 		if (!IsSignedIn)
 			return false;
@@ -96,7 +120,7 @@ public static class SignInService
 	}
 
 	// false when not signed in or the read fails; _data null when the slot holds no save
-	public static bool LoadGame(string _slot, out string _account, out string _data)
+	static bool Read(string _slot, out string _account, out string _data)
 	{
 		_account = null;
 		_data = null;

@@ -18,6 +18,12 @@ namespace UnityEngine.Purchasing
 		// products paid for, which a restore gives back
 		static List<string> s_Owned = new List<string>();
 
+		// a new player starts with a store that holds no payments
+		static StoreService()
+		{
+			EngineLoop.OnReset += () => s_Owned.Clear();
+		}
+
 		// null when paid
 		public static PurchaseFailureReason? Purchase(string _productId)
 		{
