@@ -435,9 +435,7 @@ namespace UnityEngine
 	{
 		public static float time => (float)EngineLoop.s_Time;
 		public static float deltaTime => EngineLoop.s_Delta;
-		public static float unscaledDeltaTime => EngineLoop.s_Delta;
 		public static float realtimeSinceStartup => (float)EngineLoop.s_Time;
-		public static int frameCount => EngineLoop.s_FrameCount;
 	}
 
 	public static class Screen

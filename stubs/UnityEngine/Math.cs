@@ -105,7 +105,6 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Abs(float v) => MathF.Abs(v);
-		public static int RoundToInt(float v) => (int)MathF.Round(v, MidpointRounding.ToEven);
 	}
 
 	public static class Random

@@ -245,10 +245,6 @@ namespace UnityEngine
 		// the first step runs at once, as in Unity
 		public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCoroutine(this, routine);
 		public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.m_Done = true;
-		}
 	}
 
 	public class YieldInstruction { }

@@ -36,7 +36,6 @@ namespace UnityEngine
 			m_Pixels = new Color[width * height];
 		}
 
-		public TextureFormat format => m_Format;
 
 		// (0, 0) is the bottom left; outside coordinates are clamped
 		public Color GetPixel(int x, int y) => m_Pixels[Math.Clamp(y, 0, m_Height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)];
