@@ -15,8 +15,6 @@ public class PurchaserManager : MonoBehaviour
 		EPurchaseResult result = EPurchaseResult.Purchased;
 		if (null == failure)
 			GiveProduct(_type);
-		else if (PurchaseFailureReason.PurchasingUnavailable == failure)
-			result = EPurchaseResult.PurchasingUnavailable;
 		else
 			result = EPurchaseResult.Cancelled;
 
@@ -36,9 +34,9 @@ public class PurchaserManager : MonoBehaviour
 
 	/// <summary>
 	/// Grants a paid shop product and opens the confirmation. Products the caller handles itself
-	/// (adoption, building) return false and grant nothing.
+	/// (adoption, building) grant nothing.
 	/// </summary>
-	public bool GiveProduct(EProductType _type)
+	public void GiveProduct(EProductType _type)
 	{
 		GameManager gm = MonoSingleton<GameManager>.instance;
 
@@ -63,10 +61,9 @@ public class PurchaserManager : MonoBehaviour
 			case EProductType.facebook:					gm.AddData(ECurrencyType.Pearl, GameDefine.FacebookRewardPearl); break;
 			case EProductType.no_adsbox:				gm.AddPurchasedList(_type); break;
 			default:
-				return false;
+				return;
 		}
 
 		MonoSingleton<UIManager>.instance.PopUpMgr.CreatePurchaseCompletePopUp(_type);
-		return true;
 	}
 }

@@ -32,9 +32,6 @@ public class EventDelegate
 		mMethodName = _methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	public bool Execute()
 	{
 		// A clone has no cached callback: its (remapped) target and method name are used instead.

@@ -6,7 +6,6 @@ namespace UnityEngine.Purchasing
 {
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
 		PaymentDeclined,
 	}
 

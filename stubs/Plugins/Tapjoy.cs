@@ -47,19 +47,8 @@ namespace TapjoyUnity.Internal.UnityCompat
 {
 	public class SceneCompat
 	{
-		public readonly object scene;
-		public readonly bool isValid;
-		public readonly int buildIndex;
-		public readonly string name;
-		public readonly string path;
-
 		public SceneCompat(object _scene, bool _isValid, int _buildIndex, string _name, string _path)
 		{
-			scene = _scene;
-			isValid = _isValid;
-			buildIndex = _buildIndex;
-			name = _name;
-			path = _path;
 		}
 	}
 }

@@ -70,8 +70,6 @@ namespace UnityEngine
 				if (ready) Step(c);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
-			foreach (MonoBehaviour mb in live)
-				if (mb.m_Live && mb.m_Started) Invoke(mb, mb.m_Msgs.LateUpdate, null);
 			while (s_Destroy.Count > 0)
 			{
 				Object[] list = s_Destroy.ToArray();
@@ -92,7 +90,7 @@ namespace UnityEngine
 		#region life cycle
 		internal sealed class Messages
 		{
-			public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
+			public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationQuit;
 		}
 
 		static readonly Dictionary<Type, Messages> s_Messages = new Dictionary<Type, Messages>();

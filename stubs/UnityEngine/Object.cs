@@ -56,7 +56,6 @@ namespace UnityEngine
 		internal bool m_Active = true;
 		readonly Transform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool root)
@@ -132,33 +131,6 @@ namespace UnityEngine
 			foreach (Transform child in m_Transform.m_Children)
 				child.m_GameObject.Collect(list, includeInactive);
 		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!t.m_GameObject.activeInHierarchy) continue;
-				T c = t.m_GameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default;
-		}
-
-		// calls the method, public or private, on every script of an active object that has it
-		public void SendMessage(string methodName, object value = null)
-		{
-			if (!activeInHierarchy) return;
-			bool received = false;
-			foreach (Component c in m_Components.ToArray())
-			{
-				if (!(c is MonoBehaviour mb)) continue;
-				var m = EngineLoop.FindMethod(c.GetType(), methodName, value);
-				if (m == null) continue;
-				received = true;
-				EngineLoop.Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
-			}
-			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
 	}
 
 	public class Component : Object
@@ -169,13 +141,9 @@ namespace UnityEngine
 		public Transform transform => m_GameObject.transform;
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-		public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal List<Transform> m_Children = new List<Transform>();
@@ -199,9 +167,7 @@ namespace UnityEngine
 
 		public int childCount => m_Children.Count;
 		public Transform GetChild(int index) => m_Children[index];
-		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
-		public void SetParent(Transform p) => SetParent(p, true);
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{

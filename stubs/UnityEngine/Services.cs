@@ -231,8 +231,6 @@ namespace UnityEngine
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { OnlyFields } },
 		};
 
-		static readonly JsonSerializerOptions s_Pretty = new JsonSerializerOptions(s_Options) { WriteIndented = true };
-
 		static void OnlyFields(JsonTypeInfo info)
 		{
 			if (info.Kind != JsonTypeInfoKind.Object) return;
@@ -249,8 +247,7 @@ namespace UnityEngine
 				}
 		}
 
-		public static string ToJson(object obj) => ToJson(obj, false);
-		public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options);
+		public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
 		public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, s_Options);
 	}
 
@@ -297,7 +294,6 @@ namespace UnityEngine
 		}
 
 		public T GetStatic<T>(string fieldName) => Ask<T>(m_Expr + "." + fieldName, false);
-		public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => Call<T>(methodName, args);
 		public void Call(string methodName, params object[] args) => Ask<object>(m_Expr + "." + methodName + "(" + Args(args) + ")", true);
 		public T Call<T>(string methodName, params object[] args) => Ask<T>(m_Expr + "." + methodName + "(" + Args(args) + ")", true);
@@ -311,7 +307,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
@@ -320,13 +315,12 @@ namespace UnityEngine.SceneManagement
 {
 	using UnityEngine.Events;
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	// the player's one scene
 	public struct Scene
 	{
 		internal int m_Handle;
-		public int handle => m_Handle;
 		public bool IsValid() => m_Handle != 0;
 		public int buildIndex => IsValid() ? 0 : -1;
 		public string name => IsValid() ? "Main" : null;

@@ -163,16 +163,7 @@ namespace UnityPlayer
 		{
 			if (Quitted) return;
 			Quitted = true;
-			MethodInfo quit = typeof(EngineLoop).GetMethod("Quit", Type.EmptyTypes);
-			if (quit != null)
-			{
-				quit.Invoke(null, null);
-				return;
-			}
-			foreach (GameObject root in EngineLoop.Roots)
-			{
-				foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true)) Call(mb, "OnApplicationQuit", null);
-			}
+			EngineLoop.Quit();
 		}
 
 		// "2", "0.5", "90s", "10m", "3h"
