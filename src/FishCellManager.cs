@@ -70,6 +70,8 @@ public class FishCellManager : MonoBehaviour
 	{
 		m_bPause = _pause;
 		m_vDrag = Vector2.zero;
+		// 멈추면 기다리던 스킬도 취소 (다시 풀릴 때 아이콘이 흰색이 된다)
+		if(_pause) { m_eSkill = ESkill.None; m_iSwapFirst = -1; RefreshCells(); }
 		RaiseSkillCheck();
 	}
 
@@ -230,7 +232,7 @@ public class FishCellManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Waits for taps; the same skill again cancels it, the other one replaces it.
+	/// Waits for taps; a skill tapped while one waits cancels it (the waiting one's icon would stay yellow).
 	/// </summary>
 	void StartSkill(ESkill _eSkill, int _iNeedFish)
 	{
@@ -239,7 +241,7 @@ public class FishCellManager : MonoBehaviour
 			return;
 		}
 
-		bool bCancel = (m_eSkill == _eSkill);
+		bool bCancel = (m_eSkill != ESkill.None);
 		m_eSkill = ESkill.None;
 		m_iSwapFirst = -1;
 
