@@ -16,13 +16,6 @@ public class MapTests
 		return "{\"listGroundData\":[" + string.Join(",", plots) + "]}";
 	}
 
-	static Player Begin(string _dir)
-	{
-		var p = Play.Start("--data", _dir, "--cloud", _dir + "/cloud");
-		p.Run("wait 3", "tap Intro");
-		return p;
-	}
-
 	static float WaveY()
 	{
 		return Player.Find("MapWave/WaveTween").transform.localPosition.y;
@@ -33,7 +26,7 @@ public class MapTests
 	{
 		string dir = Play.NewFolder();
 		Play.Save(dir, "LandInfo_Whale", TwoPlots);
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		string map = p.Run("tap Island_Menu/map", "show PopUpMap");
 		foreach (string name in new[] { "Sand", "Whale", "Pirate", "Beige Rock", "Ice", "Space", "Snack" })
 			Assert.Contains("Name \"" + name + " Island\"", map);
@@ -57,14 +50,14 @@ public class MapTests
 		Assert.Contains("Cat_2000", book);
 
 		p.Do("quit");
-		p = Begin(dir);
+		p = Play.Begin(dir);
 		Assert.Contains("BG_Whale", p.Do("show BG"));
 	}
 
 	[Fact]
 	public void OpenAndClosedIslands()
 	{
-		var p = Begin(Play.NewFolder());
+		var p = Play.Begin(Play.NewFolder());
 		string map = p.Run("tap Island_Menu/map", "show PopUpMap");
 		Assert.Equal(6, map.Split("Img color=gray").Length - 1);
 		// 닫힌 섬과 지금 섬은 움직이지 않는다.
@@ -76,7 +69,7 @@ public class MapTests
 		Play.Save(dir, "LandInfo_Sand", FullSand());
 		Play.Save(dir, "LandInfo_Ice", TwoPlots);
 		p.Do("quit");
-		p = Begin(dir);
+		p = Play.Begin(dir);
 		p.Do("tap Island_Menu/map");
 		Assert.DoesNotContain("gray", p.Do("show PopUpMap/Whale"));
 		Assert.Contains("Img color=gray", p.Do("show PopUpMap/Pirate"));
@@ -91,7 +84,7 @@ public class MapTests
 	{
 		string dir = Play.NewFolder();
 		Play.Save(dir, "LandInfo_Whale", TwoPlots);
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		p.Run("tap Island_Menu/adopt", "wait 70");
 		Assert.Contains("\"02:58:", p.Do("show View_RefreshTime"));
 		p.Run("tap PopUpCatAdopt OnClick_Close", "wait 2", "tap Island_Menu/map", "tap Whale OnClick_Move", "wait 3");

@@ -5,13 +5,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static Player Begin(string _dir)
-	{
-		var p = Play.Start("--data", _dir, "--cloud", _dir + "/cloud");
-		p.Run("wait 3", "tap Intro");
-		return p;
-	}
-
 	// PNG 의 IHDR 에서 폭과 높이.
 	static (int, int) Size(string _file)
 	{
@@ -23,7 +16,7 @@ public class MenuTests
 	public void TopMenu()
 	{
 		string dir = Play.NewFolder(), shot = dir + "/Snapshots/ImgShare.png";
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		p.Do("tap Island_Menu/camera");
 		Assert.Contains("SaveCompleteNoti", p.Run("tap PopUpScreenShotMain OnClick_Save", "show PopUpScreenShotMain"));
 		Assert.Contains("startActivity", p.Do("tap PopUpScreenShotMain OnClick_Share"));
@@ -68,23 +61,23 @@ public class MenuTests
 	public void ShareRewardOnceADay()
 	{
 		string dir = Play.NewFolder();
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		Assert.Contains("ShareRewardObj", p.Run("tap Island_Menu/camera", "show PopUpScreenShotMain"));
 		p.Run("tap PopUpScreenShotMain OnClick_Share", "tap PopUpScreenShotMain OnClick_Share", "quit");
-		p = Begin(dir);
+		p = Play.Begin(dir);
 		Assert.DoesNotContain("ShareRewardObj", p.Run("tap Island_Menu/camera", "show PopUpScreenShotMain"));
 		Assert.Contains("Pearl \"5\"", p.Run("tap PopUpScreenShotMain OnClick_Share", "show Game_Menu"));
 		p.Do("quit");
 
 		Play.Save(dir, "ShareRewardDay", DateTime.Now.Date.AddDays(-1).Ticks.ToString());
-		p = Begin(dir);
+		p = Play.Begin(dir);
 		Assert.Contains("Pearl \"10\"", p.Run("tap Island_Menu/camera", "tap PopUpScreenShotMain OnClick_Share", "show Game_Menu"));
 	}
 
 	[Fact]
 	public void CreateModeAndAdoptModeRouteTheOtherButtons()
 	{
-		var p = Begin(Play.NewFolder());
+		var p = Play.Begin(Play.NewFolder());
 		// 짓기 중에는 메뉴가 자동으로 닫히지 않는다.
 		Assert.DoesNotContain("alpha", p.Run("tap Island_Menu/build", "wait 12", "show Island_Menu"));
 		// 다른 버튼은 짓기를 끄고 제 일을 한다.

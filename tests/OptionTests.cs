@@ -3,20 +3,13 @@ using Xunit;
 
 public class OptionTests
 {
-	static Player Begin(string _dir)
-	{
-		var p = Play.Start("--data", _dir, "--cloud", _dir + "/cloud");
-		p.Run("wait 3", "tap Intro");
-		return p;
-	}
-
 	static readonly string[] Buttons = { "KO", "EN", "JP", "CN_T", "CN_S", "SP", "PO" };
 
 	[Fact]
 	public void OptionsLocalPart()
 	{
 		string dir = Play.NewFolder();
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		p.Do("tap Island_Menu/option");
 		// 언어마다 옵션창이 닫혔다 그 언어로 다시 열린다.
 		string[] sand = { "모래섬", "Sand Island", "砂の島", "沙之島", "沙之岛", "Isla de Arena", "Ilha de Areia" };
@@ -67,7 +60,7 @@ public class OptionTests
 	public void SettingsPersistAfterRestart()
 	{
 		string dir = Play.NewFolder();
-		var p = Begin(dir);
+		var p = Play.Begin(dir);
 		p.Run("tap Island_Menu/option", "tap PopUpOption OnClick_Language_JP", "wait 1.1");
 		p.Run("tap PopUpOption OnClick_BGM", "slide PopUpOption/BGM_Volum 0.4", "tap PopUpOption OnClick_Effect",
 			"tap PopUpOption OnClick_Push", "tap PopUpOption OnClick_ShakeEffect", "quit");

@@ -30,6 +30,14 @@ public static class Play
 		return new Player(args);
 	}
 
+	/// <summary>A player on the data folder dir, past the intro.</summary>
+	public static Player Begin(string dir)
+	{
+		var p = Start("--data", dir, "--cloud", Path.Combine(dir, "cloud"));
+		p.Run("wait 3", "tap Intro");
+		return p;
+	}
+
 	/// <summary>Runs each command and returns what they printed.</summary>
 	public static string Run(this Player player, params string[] commands)
 	{
