@@ -313,7 +313,6 @@ public class GameManager : MonoSingleton<GameManager>
 		Localization.language = MonoSingleton<LocalDataManager>.instance.Language_Get().ToString();
 		MonoSingleton<SoundManager>.instance.CheckMute_BGM();
 		MonoSingleton<SoundManager>.instance.CheckVolume_BGM();
-		FishCellMgr.ShakeEffect = MonoSingleton<LocalDataManager>.instance.ShakeEffect_Get();
 
 		IslandMgr.Init();
 		CatMgr.Init();

@@ -185,14 +185,7 @@ public class LocalDataManager : MonoSingleton<LocalDataManager>
 	#region Option
 	public ELanguage Language_Get()
 	{
-		ELanguage eLanguage = (ELanguage)PlayerPrefs.GetInt(KEY_LANGUAGE, (int)ELanguage.English);
-
-		// 저장값이 이상하면 영어.
-		if( eLanguage <= ELanguage.None || eLanguage > ELanguage.Portuguese )
-		{
-			return ELanguage.English;
-		}
-		return eLanguage;
+		return (ELanguage)PlayerPrefs.GetInt(KEY_LANGUAGE, (int)ELanguage.English);
 	}
 
 	public void Language_Set(ELanguage _eLanguage)

@@ -15,14 +15,6 @@ public class PlaySound : MonoBehaviour
 		get { return m_bPlay && ( Audio.loop || Audio.isPlaying ); }
 	}
 
-	void Awake()
-	{
-		if( null == Audio )
-		{
-			Audio = GetComponent<AudioSource>();
-		}
-	}
-
 	public void Play( AudioClip _clip, bool _loop )
 	{
 		Audio.clip = _clip;

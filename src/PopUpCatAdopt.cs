@@ -198,12 +198,21 @@ public class PopUpCatAdopt : PopUp
         MonoSingleton<GameManager>.instance.CatMgr.NewAdoptCats(ref listCatId, _onlyNormalCat);
         SetFull(listCatId.Count < 4);
 
-        // Draws up to three different cats without replacement. If fewer are available, the loop
-        // stops early and any extra saved seats are kept.
+        // Draws up to three different cats without replacement. If fewer are available, the
+        // extra saved seats are emptied (-1, cat removed), as an adopted seat is.
         for (int j = 0; j < 3; j++)
         {
             if (0 == listCatId.Count)
-                break;
+            {
+                if (j < m_AdoptData.listCatId.Count)
+                    m_AdoptData.listCatId[j] = -1;
+                if (j < CatObjs.Count && null != CatObjs[j])
+                {
+                    Destroy(CatObjs[j].gameObject);
+                    CatObjs[j] = null;
+                }
+                continue;
+            }
 
             int iRnd = UnityEngine.Random.Range(0, listCatId.Count);
 

@@ -18,9 +18,6 @@ public class PurchaseObject : MonoBehaviour
 
 	public string GetPriceString()
 	{
-		if (ECurrencyType.Cash == PriceType)
-			return string.Format("{0:n2}", Price);
-
 		return string.Format("{0:n0}", Price);
 	}
 

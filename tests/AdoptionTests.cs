@@ -104,6 +104,18 @@ public class AdoptionTests
 	}
 
 	[Fact]
+	public void ShortOfferShowsEachCatOnce()
+	{
+		// 입양 안 한 고양이는 0, 1, 2 뿐: 0 을 입양하고 진주로 새로 고치면 남은 둘만 한 번씩.
+		string dir = Play.NewFolder();
+		var adopted = Enumerable.Range(3, 32).Concat(Enumerable.Range(100, 15)).Select(c => $"{{\"CatIndex\":{c},\"Scale\":1}}");
+		Play.Save(dir, "CatInfo_Sand", "{\"listCatData\":[" + string.Join(",", adopted) + "]}");
+		var p = Boat(dir, "0,1,2", "Fish", "500", "Pearl", "10");
+		p.Run("tap SitPos#0", "tap Box_Button_img", "wait 1", "tap AdoptRefresh", "tap Btn_Yes", "wait 3");
+		Assert.Equal(new[] { 1, 2 }, Offer(p).OrderBy(c => c));
+	}
+
+	[Fact]
 	public void ExpiredOfferIsRenewedWhenTheBoatOpens()
 	{
 		string dir = Play.NewFolder();

@@ -10,7 +10,7 @@ public class BookTests
 	public void Book()
 	{
 		// 고양이 하나, 건물 없음: 입양 안 한 고양이는 흐리고, 엘리트 입양 버튼은 없다.
-		var p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("4 0 0 0", "0 0 0 0", "1 0 0 0", "1 0 0 0", "3 0 0 0"), "7");
+		var p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("0 0 0 0", "0 0 0 0", "1 0 0 0", "1 0 0 0", "3 0 0 0"), "7");
 		string book = p.Run("tap book", "show PopUpBook");
 		Assert.Equal(34, Regex.Matches(book, @"NormalCats#\d+ depth=11 alpha=0.2\n").Count);
 		Assert.Contains("NormalCats#7 depth=11\n", book);
@@ -39,7 +39,7 @@ public class BookTests
 		Assert.DoesNotContain("EliteAdoptBtn", p.Run("tap book", "tap Tab_Tower", "show PopUpBook"));
 
 		// 과자 섬: 건물 탭은 과자 섬 건물을 제 칸에 읽는다.
-		p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("4 44 2 3", "0 0 0 0", "1 0 0 0", "1 0 0 0", "4 49 3 3", "3 0 0 0"), null, "Snack");
+		p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("0 0 0 0", "0 0 0 0", "1 0 0 0", "1 0 0 0", "4 49 3 3", "4 44 2 3", "3 0 0 0"), null, "Snack");
 		book = p.Run("tap book", "tap Tab_Tower", "show PopUpBook/obj_Tower");
 		Assert.Matches("Towers#1\n.*Snack_Hat_00\n(.*\n){3}    FloorLabel \"2/3\"", book);
 		Assert.Matches("Towers#6\n.*Snack_Fountain_00\n(.*\n){3}    FloorLabel \"3/3\"", book);
@@ -50,7 +50,7 @@ public class BookTests
 	public void CheckBuildingBookCountsABuildingUnderConstructionOneFloorLower()
 	{
 		// 집 F2 와 F1 (큰 쪽), 나무 F3 완공 대기 (한 층 아래), 탭으로 완공하면 F3.
-		var p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("4 1 2 3", "0 0 0 0", "1 0 0 0", "1 0 0 0", "4 1 1 3", "4 7 3 2", "3 0 0 0"));
+		var p = BuildingTests.Saved(Play.NewFolder(), BuildingTests.Land("0 0 0 0", "0 0 0 0", "1 0 0 0", "1 0 0 0", "4 1 1 3", "4 7 3 2", "4 1 2 3", "3 0 0 0"));
 		string book = p.Run("tap book", "tap Tab_Tower", "show PopUpBook/obj_Tower");
 		Assert.Matches("Towers#0\n(.*\n){4}    FloorLabel \"2/3\"", book);
 		Assert.Matches("Towers#6\n(.*\n){4}    FloorLabel \"2/3\"", book);

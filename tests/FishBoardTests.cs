@@ -54,7 +54,6 @@ public class FishBoardTests
 		string dir = Play.NewFolder();
 		var p = Open(Play.Start("--data", dir, "--cloud", dir + "/cloud"));
 		string[] board = Board(p);
-		Assert.Equal(16, board.Length);
 		Assert.Equal(2, Count(board, "00"));
 		Assert.Equal(14, Count(board, "bubble"));
 

@@ -6,12 +6,12 @@ using Xunit;
 public class MapTests
 {
 	// 고래섬에 저장된 땅 두 칸.
-	public const string TwoPlots = "{\"listGroundData\":[{\"GroundState\":4},{\"GroundState\":3}],\"listBuildTime\":[0,0]}";
+	public const string TwoPlots = "{\"listGroundData\":[{\"GroundState\":0},{\"GroundState\":3}],\"listBuildTime\":[0,0]}";
 
 	// 모래섬 20칸 모두 F3 건물 완공.
 	static string FullSand()
 	{
-		var plots = Enumerable.Range(0, 20).Select(i => i == 1 ? "{\"GroundState\":0}" : i < 4 && i > 1 ? "{\"GroundState\":1}"
+		var plots = Enumerable.Range(0, 20).Select(i => i < 2 ? "{\"GroundState\":0}" : i < 4 && i > 1 ? "{\"GroundState\":1}"
 			: "{\"GroundState\":4,\"BuildingType\":" + (1 + i % 7) + ",\"BuildingFloor\":3,\"BuildState\":3}");
 		return "{\"listGroundData\":[" + string.Join(",", plots) + "]}";
 	}
@@ -40,7 +40,7 @@ public class MapTests
 		p.Do("wait 3");
 		Assert.Equal(-1350f, WaveY());
 		string island = p.Do("show IslandMgr");
-		foreach (string tex in new[] { "BG_Whale", "Altar_Whale", "Port_Whale", "Whale_Ground_Bought", "Whale_Ground_Purchasable" })
+		foreach (string tex in new[] { "BG_Whale", "Altar_Whale", "Port_Whale", "Whale_Ground_Port", "Whale_Ground_Purchasable" })
 			Assert.Contains(tex, island);
 		Assert.DoesNotContain("Ground#2", island);
 		Assert.DoesNotContain("_Sand", island);

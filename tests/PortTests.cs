@@ -45,7 +45,7 @@ public class PortTests
 	{
 		string dir = Play.NewFolder();
 		string plot = "{\"GroundState\":S,\"BuildingType\":0,\"BuildingFloor\":0,\"BuildState\":0,\"BuildTime\":\"0001-01-01T00:00:00\"}";
-		string[] states = { "4", "0", "1", "1" };
+		string[] states = { "0", "0", "1", "1" };
 		string land = string.Join(",", states.Concat(Enumerable.Repeat("4", 8)).Select(s => plot.Replace("S", s)));
 		Play.Save(dir, "LandInfo_Sand", "{\"listGroundData\":[" + land + "],\"listBuildTime\":[" + string.Join(",", Enumerable.Repeat("0", 12)) + "]}");
 		var p = Play.Start("--data", dir, "--cloud", dir + "/cloud");

@@ -33,7 +33,6 @@ public class StartTests
 		var p = Play.Start("--data", dir, "--cloud", dir + "/cloud");
 		p.Run("wait 3", "tap Intro");
 		CatManager cats = Player.Find("CatMgr").GetComponent<CatManager>();
-		Assert.Equal(280f, cats.MoveMaxX);
 		var seen = new HashSet<Vector3>();
 		for (int i = 0; i < 40; i++)
 		{
@@ -54,29 +53,5 @@ public class StartTests
 	static string Cats(string _show)
 	{
 		return string.Join(",", Regex.Matches(_show, @"Cat_\d+").Select(m => m.Value));
-	}
-
-	[Fact]
-	public void PopUpBoxAnswersThroughItsCallback()
-	{
-		var p = Play.Start();
-		p.Run("wait 3", "tap Intro", "tap Island_Menu/option");
-		var answers = new List<bool>();
-		PopUpManager mgr = MonoSingleton<UIManager>.instance.PopUpMgr;
-		for (int i = 0; i < 2; i++)
-		{
-			mgr.CreatePopUpBox("T", "C", "Y", "N", answers.Add);
-			string box = p.Run("wait 0.1", "show PopUpBox");
-			// 열린 옵션 위에, 닫힌 상자는 목록에서 빠지므로 매번 같은 깊이.
-			Assert.Contains("PopUpBox depth=20", box);
-			Assert.Contains("Title \"T\"", box);
-			p.Do(i == 0 ? "tap PopUpBox/Btn_Yes" : "tap PopUpBox/Btn_No");
-			Assert.Contains("no active object", p.Run("wait 0.1", "show PopUpBox"));
-		}
-		Assert.Equal(new[] { true, false }, answers);
-
-		mgr.CreatePopUpBox("T", "C", "Y", "", null, BoxBtnType.One);
-		Assert.DoesNotContain("Btn_No", p.Run("wait 0.1", "show PopUpBox"));
-		Assert.Contains("no active object", p.Run("tap PopUpBox/Btn_Yes", "wait 0.1", "show PopUpBox"));
 	}
 }

@@ -15,10 +15,6 @@ public class EventDelegate
 	// 람다처럼 스크립트 메서드가 아닌 콜백은 여기만 둔다 (복제되지 않음).
 	Callback mCachedCallback;
 
-	public EventDelegate()
-	{
-	}
-
 	public EventDelegate(Callback _call)
 	{
 		mCachedCallback = _call;

@@ -27,11 +27,6 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
-	public void AddOnFinished(EventDelegate.Callback _callback)
-	{
-		EventDelegate.Add(onFinished, _callback);
-	}
-
 	public void AddOnFinished(EventDelegate.Callback _callback, bool _oneShot)
 	{
 		EventDelegate.Add(onFinished, _callback, _oneShot);

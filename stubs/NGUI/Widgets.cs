@@ -16,7 +16,6 @@ public class UIWidget : UIRect
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int width { get { return mWidth; } set { mWidth = value; } }
-	public int height { get { return mHeight; } set { mHeight = value; } }
 
 	public void SetDimensions(int _width, int _height)
 	{
@@ -62,17 +61,13 @@ public class UIPanel : UIRect
 {
 	[SerializeField] protected float mAlpha = 1f;
 	[SerializeField] protected int mDepth;
-	// SetRect 로 정한 클립 영역 (중심 x, y, 너비, 높이).
-	public Vector2 clipCenter;
-	public Vector2 clipSize;
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = System.Math.Clamp(value, 0f, 1f); } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 
+	// 클립 영역은 그리는 쪽만 읽는다: 여기는 그리지 않는다.
 	public void SetRect(float _x, float _y, float _width, float _height)
 	{
-		clipCenter = new Vector2(_x + _width * 0.5f, _y + _height * 0.5f);
-		clipSize = new Vector2(_width, _height);
 	}
 }
 

@@ -431,7 +431,6 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time => (float)EngineLoop.s_Time;
 		public static float deltaTime => EngineLoop.s_Delta;
 		public static float realtimeSinceStartup => (float)EngineLoop.s_Time;
 	}

@@ -35,7 +35,6 @@ namespace UnityEngine
 			if (!IsNull(obj)) EngineLoop.s_Destroy.Add(obj);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)EngineLoop.Clone(original, null);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)EngineLoop.Clone(original, parent);
 		internal Object ShallowCopy() => (Object)MemberwiseClone();
 
@@ -140,7 +139,6 @@ namespace UnityEngine
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject.transform;
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 	}
 
 	public class Transform : Component

@@ -12,7 +12,7 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture : Object
 	{
@@ -24,15 +24,11 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		readonly Color[] m_Pixels;
-		readonly TextureFormat m_Format;
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			m_Width = width;
 			m_Height = height;
-			m_Format = textureFormat;
 			m_Pixels = new Color[width * height];
 		}
 
@@ -50,8 +46,7 @@ namespace UnityEngine
 
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = m_Format != TextureFormat.RGB24;
-			int bpp = alpha ? 4 : 3;
+			const int bpp = 3;
 			var data = new MemoryStream();
 			using (var z = new ZLibStream(data, CompressionLevel.Fastest, true))
 			{
@@ -65,7 +60,6 @@ namespace UnityEngine
 						row[i] = Byte(c.r);
 						row[i + 1] = Byte(c.g);
 						row[i + 2] = Byte(c.b);
-						if (alpha) row[i + 3] = Byte(c.a);
 					}
 					z.Write(row);
 				}
@@ -76,7 +70,7 @@ namespace UnityEngine
 			BigEndian(header, 0, (uint)m_Width);
 			BigEndian(header, 4, (uint)m_Height);
 			header[8] = 8;
-			header[9] = (byte)(alpha ? 6 : 2);
+			header[9] = 2;
 			Chunk(png, "IHDR", header);
 			Chunk(png, "IDAT", data.ToArray());
 			Chunk(png, "IEND", Array.Empty<byte>());
@@ -171,7 +165,6 @@ namespace UnityEngine
 			m_Start = EngineLoop.s_Time;
 		}
 
-		public void Stop() { m_Playing = false; }
 	}
 
 	// kept in one JSON file in persistentDataPath, written at every change
@@ -213,7 +206,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => s_Store.Int.TryGetValue(key, out int v) ? v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => s_Store.Float.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => s_Store.String.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => s_Store.Int.ContainsKey(key) || s_Store.Float.ContainsKey(key) || s_Store.String.ContainsKey(key);
 
 		public static void DeleteKey(string key)
 		{
@@ -253,8 +245,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly string[] s_Extensions = { ".txt", ".bytes", ".json", ".csv", ".xml" };
-
 		// a registered asset (a component asked of a prefab comes from its root), else a text file in Resources/
 		public static T Load<T>(string path) where T : Object
 		{
@@ -264,12 +254,8 @@ namespace UnityEngine
 				return asset is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent<T>() : null;
 			}
 			if (!typeof(T).IsAssignableFrom(typeof(TextAsset))) return null;
-			foreach (string ext in s_Extensions)
-			{
-				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-				if (File.Exists(file)) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-			}
-			return null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+			return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
 		}
 	}
 
