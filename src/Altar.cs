@@ -66,6 +66,11 @@ public class Altar : MonoBehaviour
     private Queue<EFISH_TYPE> m_QueueEffect = new Queue<EFISH_TYPE>();
 
     /// <summary>
+    /// 큐를 비우는 코루틴이 도는 중인지
+    /// </summary>
+    private bool m_bEffectRunning = false;
+
+    /// <summary>
     /// 현재 물고기 재화량
     /// </summary>
     private ulong CurFishCount = 0;
@@ -480,9 +485,9 @@ public class Altar : MonoBehaviour
     /// <param name="_eType"></param>
     public void AddAltarEffectQueue(EFISH_TYPE _eType)
     {
-        // A coroutine is started only when the queue is empty, so a single coroutine drains it;
-        // enqueueing after the check keeps that true.
-        if (0 == m_QueueEffect.Count)
+        // A coroutine is started only when none is draining, so a single coroutine drains it,
+        // also while it waits after taking the last fish.
+        if (false == m_bEffectRunning)
             StartCoroutine(StartAltarEffect());
 
         m_QueueEffect.Enqueue(_eType);
@@ -494,6 +499,8 @@ public class Altar : MonoBehaviour
     /// <returns></returns>
     IEnumerator StartAltarEffect()
     {
+        m_bEffectRunning = true;
+
         // 1프레임 대기 (한번이라도 먹은 물고기 연출 오브젝트 활성화 이후 처리를 위해)
         yield return null;
 
@@ -517,6 +524,20 @@ public class Altar : MonoBehaviour
             // 0.01초 대기
             yield return TimeManager.instance.Wait01Sec;
         }
+
+        m_bEffectRunning = false;
+    }
+
+    // Disabling the object stops the drain; the fish still queued play once it is enabled again.
+    void OnDisable()
+    {
+        m_bEffectRunning = false;
+    }
+
+    void OnEnable()
+    {
+        if (0 < m_QueueEffect.Count)
+            StartCoroutine(StartAltarEffect());
     }
 
     /// <summary>

@@ -75,10 +75,11 @@ public class BuildingChoiceCell : MonoBehaviour
 
         bOn = _On;
 
+        // Starting from the current alpha keeps a fade that is reversed midway from jumping; it
+        // is read before the reset moves the value back to the old start.
+        ChoiceTween.from = ChoiceTween.value;
         ChoiceTween.ResetToBeginning();
         ChoiceTween.duration = 0.5f;
-        // Starting from the current alpha keeps a fade that is reversed midway from jumping.
-        ChoiceTween.from = ChoiceTween.value;
         ChoiceTween.to = bOn ? 1.0f : 0.0f;
         ChoiceTween.PlayForward();
     }

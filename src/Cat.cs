@@ -153,10 +153,11 @@ public class Cat : MonoBehaviour {
 			}
 		}
 
-		// The extra costume uses the first slot after the accessories, so Accessorys must stay
-		// under three entries to keep index 8 in range.
-		CatSprites[ 6 + Accessorys.Length ].gameObject.SetActive( !string.IsNullOrEmpty( Additional_Acc ) );
-		if( !string.IsNullOrEmpty( Additional_Acc ) )
+		// The extra costume uses the first slot after the accessories; a cat with all three
+		// accessory slots (6 to 8) filled has none left for it.
+		if( 6 + Accessorys.Length < CatSprites.Length )
+			CatSprites[ 6 + Accessorys.Length ].gameObject.SetActive( !string.IsNullOrEmpty( Additional_Acc ) );
+		if( !string.IsNullOrEmpty( Additional_Acc ) && 6 + Accessorys.Length < CatSprites.Length )
 		{
 			CatSprites[ 6 + Accessorys.Length ].spriteName = string.Format("{0}_Cos_{1}", strState, Additional_Acc );
 			CatSprites[ 6 + Accessorys.Length ].MakePixelPerfect();

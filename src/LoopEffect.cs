@@ -14,7 +14,7 @@ public class LoopEffect : MonoBehaviour
     [SerializeField]
     private TweenRotation Tween_Rotation;
 
-    private void Start()
+    private void Awake()
     {
         // When X is unset, it becomes the screen width scaled to a 1280-high layout, e.g.
         // 1280/720*1080 = 1920 on a 1080x720 screen.

@@ -160,7 +160,10 @@ public class PopUpScreenShot : PopUp {
 
             texture.Apply();
 
-            return texture.EncodeToPNG();
+            // The rotated copy is made per call, so it is destroyed once encoded.
+            byte[] bytes = texture.EncodeToPNG();
+            Destroy(texture);
+            return bytes;
         }
     }
     

@@ -11,7 +11,8 @@ public class UIIntro : MonoBehaviour
     private UILabel                 txtVerstion;
 
     /// <summary>
-    /// One-shot click handler, cleared after it fires so a double tap cannot run it twice.
+    /// One-shot click handler, cleared as it fires so a double tap cannot run it twice; a
+    /// handler may register the next one.
     /// </summary>
     private System.Action           OnEventClick;
 
@@ -43,8 +44,9 @@ public class UIIntro : MonoBehaviour
     {
         if (OnEventClick != null)
         {
-            OnEventClick();
+            Action action = OnEventClick;
             OnEventClick = null;
+            action();
         }
     }
 }

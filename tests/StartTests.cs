@@ -27,22 +27,38 @@ public class StartTests
 	}
 
 	[Fact]
+	public void IntroHandlerMayRegisterTheNext()
+	{
+		var p = Play.Start();
+		p.Do("wait 3");
+		UIIntro intro = Player.Find("Intro").GetComponent<UIIntro>();
+		int taps = 0;
+		intro.AddClickEvent(() => intro.AddClickEvent(() => taps++));
+		p.Run("tap Intro", "tap Intro", "tap Intro");
+		Assert.Equal(1, taps);
+	}
+
+	[Fact]
 	public void CatsWander()
 	{
 		string dir = Play.NewFolder();
 		var p = Play.Start("--data", dir, "--cloud", dir + "/cloud");
 		p.Run("wait 3", "tap Intro");
 		CatManager cats = Player.Find("CatMgr").GetComponent<CatManager>();
+		// 장식 세 칸(6~8)을 모두 채운 고양이도 상태를 바꾸며 돌아다닌다.
+		Cat cat = cats.CatObjects[0];
+		cat.Accessorys = new[] { "1", "2", "3" };
 		var seen = new HashSet<Vector3>();
 		for (int i = 0; i < 40; i++)
 		{
-			p.Do("wait 2");
+			p.Do("wait 5");
 			Vector3 v = cats.CatObjects[0].transform.localPosition;
 			Assert.InRange(v.x, 0f, cats.MoveMaxX);
 			Assert.InRange(v.y, 0f, cats.MoveMaxY);
 			seen.Add(v);
 		}
 		Assert.True(seen.Count > 5, "the cat stays put");
+		Assert.EndsWith("_VCos_3", cat.CatSprites[8].spriteName);
 
 		string list = Cats(p.Do("show CatMgr"));
 		p.Do("quit");
