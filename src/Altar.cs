@@ -196,17 +196,17 @@ public class Altar : MonoBehaviour
     {
         // Ground count picks how many of the three altar images are shown: under 7 one, 7 to 11
         // two, 12 and up all three.
-        int i = GameManager.instance.IslandMgr.GroundCount;
+        int iGroundCount = GameManager.instance.IslandMgr.GroundCount;
 
         // 7층까지는 단계
-        if (i < 7)
+        if (iGroundCount < 7)
         {   
             AltarImg[0].SetActive(true);
             AltarImg[1].SetActive(false);
             AltarImg[2].SetActive(false);
         }
         // 12층까지는 단계
-        else if (i < 12)
+        else if (iGroundCount < 12)
         {
             AltarImg[0].SetActive(true);
             AltarImg[1].SetActive(true);

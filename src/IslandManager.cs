@@ -174,19 +174,19 @@ public class IslandManager : MonoBehaviour
 				break;
 			}
 
-			int iObject = (int)m_cIslandData.listGroundData[i].BuildingFloor;
+			int iFloor = (int)m_cIslandData.listGroundData[i].BuildingFloor;
 
-			if (Buildings[iBuildingsIndex] < iObject)
+			if (Buildings[iBuildingsIndex] < iFloor)
 			{
 				if (m_cIslandData.listGroundData[i].BuildState == EBuildingState.Stay)
 				{
-					Buildings[iBuildingsIndex] = iObject;
+					Buildings[iBuildingsIndex] = iFloor;
 				}
 				else
 				{
-					if (Buildings[iBuildingsIndex] < iObject - 1)
+					if (Buildings[iBuildingsIndex] < iFloor - 1)
 					{
-						Buildings[iBuildingsIndex] = iObject - 1;
+						Buildings[iBuildingsIndex] = iFloor - 1;
 					}
 				}
 			}

@@ -427,9 +427,9 @@ public class PopUpCatAdopt : PopUp
         }
     }
 
-    void Callback_Adopt(EPurchaseResult _PurchaseCallBack)
+    void Callback_Adopt(EPurchaseResult _result)
     {
-        if (_PurchaseCallBack == EPurchaseResult.Purchased)
+        if (_result == EPurchaseResult.Purchased)
         {
             // The bought cat's object is handed to the boat effect, so the seat is cleared without
             // destroying it.

@@ -128,9 +128,9 @@ public class PopUpQuickBuild : PopUp
 			// With under 30 minutes left, an ad would cover the rest, so the pearl wording is
 			// shown instead.
 			Btn_AD_Label.text = ( GetRemainTimeSpan().TotalMinutes < 30.0d ) ? Localization.Get( "QuickBuild_Pearl" ) : Localization.Get( "QuickBuild_AD" );
-			Vector3 pos2 = Btn_Pearl.transform.localPosition;
-			pos2.y = -74;
-			Btn_Pearl.transform.localPosition = pos2;
+			Vector3 pos = Btn_Pearl.transform.localPosition;
+			pos.y = -74;
+			Btn_Pearl.transform.localPosition = pos;
 			CheckAD = false;
 		}
 	}

@@ -72,9 +72,9 @@ public class PopUpSkillShop : PopUp
 
         // The success branch is empty, so a successful box purchase changes nothing in this
         // pop-up.
-        PurchaserObj_specialskillbox.RequestBuy((_PurchaseCallBack) =>
+        PurchaserObj_specialskillbox.RequestBuy((_result) =>
         {
-            if (_PurchaseCallBack == EPurchaseResult.Purchased)
+            if (_result == EPurchaseResult.Purchased)
             {
             }
         }

@@ -102,11 +102,11 @@ public class Port : MonoBehaviour
 	{
 		// Only Hours, Minutes and Seconds are shown, so a wait of a day or more would drop the
 		// days part.
-		TimeSpan elapsedTime = (m_RewardTime.AddHours(GameDefine.GetPortRewardWaitingTimeH) - MonoSingleton<TimeManager>.instance.GetRealTime);
+		TimeSpan remainTime = (m_RewardTime.AddHours(GameDefine.GetPortRewardWaitingTimeH) - MonoSingleton<TimeManager>.instance.GetRealTime);
 
-		if(0.0 < elapsedTime.TotalSeconds)
+		if(0.0 < remainTime.TotalSeconds)
 		{
-			return string.Format("{0:00}:{1:00}:{2:00}", elapsedTime.Hours, elapsedTime.Minutes, elapsedTime.Seconds);
+			return string.Format("{0:00}:{1:00}:{2:00}", remainTime.Hours, remainTime.Minutes, remainTime.Seconds);
 		}
 
 		return "00:00:00";
