@@ -674,7 +674,7 @@ public class Altar : MonoBehaviour
                 _step = AltarFishStep.Step_6;
 
             newEffect.StayEffect(GetLandingPos(_step),
-                                        Quaternion.Euler(0f, 0f, (int)UnityEngine.Random.Range(0, 360)),
+                                        Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0, 360)),
                                         (EFISH_TYPE)UnityEngine.Random.Range((int)EFISH_TYPE.Type_1, (int)EFISH_TYPE.Type_Max));
         }
     }

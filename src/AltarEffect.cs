@@ -59,7 +59,7 @@ public class AltarEffect : MonoBehaviour
         // MakePixelPerfect resets the scale, so NormalScale has to be applied after it.
         m_Img.transform.localScale = NormalScale;
         // 이펙트 랜덤 각도
-        m_Img.transform.localRotation = Quaternion.Euler(0f, 0f, (int)UnityEngine.Random.Range(0, 360));
+        m_Img.transform.localRotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0, 360));
 
         transform.localPosition = _vLocal;
 

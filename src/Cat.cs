@@ -379,8 +379,7 @@ public class Cat : MonoBehaviour {
 
 				while (!Arrive) {
 
-					float fSpeed = fWalkSpeed;
-					float fMove = Time.deltaTime * fSpeed;
+					float fMove = Time.deltaTime * fWalkSpeed;
 					float fDist = Vector3.Distance (vGoal, transform.localPosition);
 				
 					// Lands exactly on the goal when this frame's step would overshoot.

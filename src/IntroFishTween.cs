@@ -29,7 +29,7 @@ public class IntroFishTween : MonoBehaviour
         tweenPos.duration = (duration < 0) ? -duration : duration;
         // Registered as one-shot so each restart adds exactly one callback; otherwise callbacks
         // would pile up and fire both legs.
-        tweenPos.AddOnFinished(new EventDelegate.Callback(OnFinishFirst), true);
+        tweenPos.AddOnFinished(OnFinishFirst, true);
         tweenPos.PlayForward();
     }
 
@@ -43,7 +43,7 @@ public class IntroFishTween : MonoBehaviour
         float duration = (X[0] - X[2]) / VforSec;
 
         tweenPos.duration = (duration < 0) ? -duration : duration;
-        tweenPos.AddOnFinished(new EventDelegate.Callback(OnFinishSecond), true);
+        tweenPos.AddOnFinished(OnFinishSecond, true);
         tweenPos.PlayForward();
     }
 

@@ -39,7 +39,7 @@ public class LoopEffect : MonoBehaviour
         // picked.
         float x = Random.Range(0, X);
         float y = Random.Range(0, Y);
-        transform.localPosition = new UnityEngine.Vector3(x, y, 0f);
+        transform.localPosition = new Vector3(x, y, 0f);
     }
 
     private void TweenStart()

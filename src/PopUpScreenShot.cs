@@ -53,7 +53,7 @@ public class PopUpScreenShot : PopUp {
 
         // The timestamp goes down to the second, so two saves within one second share a name and
         // the older file is replaced.
-        string strTimeStamp = string.Format("{0}", System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
+        string strTimeStamp = System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
         string strFilePath = string.Format("Screenshot_{0}.png", strTimeStamp);
 
         string path = "/mnt/sdcard/Pictures/KittyCatIsland/";
