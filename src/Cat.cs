@@ -58,14 +58,14 @@ public class Cat : MonoBehaviour {
 		data = _data;
 
 		/// pattern sprite set active
-		for (int n=3;n<6; n++) {
+		for (int n=(int)CatSprite.Pattern_Start;n<(int)CatSprite.Pattern_End; n++) {
 			// Sprites 3 to 5 hold patterns; one slot is active per entry, so more than three
 			// patterns are never shown.
-			CatSprites[n].gameObject.SetActive( n < 3 + Patterns.Length ); } 
+			CatSprites[n].gameObject.SetActive( n < (int)CatSprite.Pattern_Start + Patterns.Length ); } 
 		/// accessory sprite set active
-		for (int n=6;n<9; n++) {
+		for (int n=(int)CatSprite.Accessory_Start;n<(int)CatSprite.Accessory_End; n++) {
 			// Sprites 6 to 8 hold accessories, one slot per entry.
-			CatSprites[n].gameObject.SetActive( n < 6 + Accessorys.Length); } 
+			CatSprites[n].gameObject.SetActive( n < (int)CatSprite.Accessory_Start + Accessorys.Length); } 
 
 		InitCatState ();
 	}
@@ -124,43 +124,43 @@ public class Cat : MonoBehaviour {
 		SetCatTween();
 		
 		// set tex.
-		CatSprites[0].spriteName = string.Format( "{0}_Body", strState );
-		CatSprites[1].spriteName = string.Format( "{0}_Line", strState );
-		CatSprites[0].MakePixelPerfect();
-		CatSprites[1].MakePixelPerfect();
+		CatSprites[(int)CatSprite.Body].spriteName = string.Format( "{0}_Body", strState );
+		CatSprites[(int)CatSprite.Line].spriteName = string.Format( "{0}_Line", strState );
+		CatSprites[(int)CatSprite.Body].MakePixelPerfect();
+		CatSprites[(int)CatSprite.Line].MakePixelPerfect();
 
-		CatSprites[0].color = BodyColor;
+		CatSprites[(int)CatSprite.Body].color = BodyColor;
 
 		// Face
 		SetFaceState();
 
 		if( 0 < Patterns.Length )
 		{
-			for (int n=3;n<3+Patterns.Length; n++) 
+			for (int n=(int)CatSprite.Pattern_Start;n<(int)CatSprite.Pattern_Start+Patterns.Length; n++) 
 			{ 
-				CatSprites[n].spriteName = string.Format( "{0}_Pattern_{1}", strState, Patterns[ n - 3 ] );
-				CatSprites[n].color = PatternColors[ n - 3 ];
+				CatSprites[n].spriteName = string.Format( "{0}_Pattern_{1}", strState, Patterns[ n - (int)CatSprite.Pattern_Start ] );
+				CatSprites[n].color = PatternColors[ n - (int)CatSprite.Pattern_Start ];
 				CatSprites[n].MakePixelPerfect();
 			}
 		}
 
 		if( 0 < Accessorys.Length )
 		{
-			for (int n=6;n<6+Accessorys.Length; n++) 
+			for (int n=(int)CatSprite.Accessory_Start;n<(int)CatSprite.Accessory_Start+Accessorys.Length; n++) 
 			{ 
-				CatSprites[n].spriteName = string.Format( "{0}_VCos_{1}", strState, Accessorys[ n - 6 ] );
+				CatSprites[n].spriteName = string.Format( "{0}_VCos_{1}", strState, Accessorys[ n - (int)CatSprite.Accessory_Start ] );
 				CatSprites[n].MakePixelPerfect();
 			}
 		}
 
 		// The extra costume uses the first slot after the accessories; a cat with all three
 		// accessory slots (6 to 8) filled has none left for it.
-		if( 6 + Accessorys.Length < CatSprites.Length )
-			CatSprites[ 6 + Accessorys.Length ].gameObject.SetActive( !string.IsNullOrEmpty( Additional_Acc ) );
-		if( !string.IsNullOrEmpty( Additional_Acc ) && 6 + Accessorys.Length < CatSprites.Length )
+		if( (int)CatSprite.Accessory_Start + Accessorys.Length < CatSprites.Length )
+			CatSprites[ (int)CatSprite.Accessory_Start + Accessorys.Length ].gameObject.SetActive( !string.IsNullOrEmpty( Additional_Acc ) );
+		if( !string.IsNullOrEmpty( Additional_Acc ) && (int)CatSprite.Accessory_Start + Accessorys.Length < CatSprites.Length )
 		{
-			CatSprites[ 6 + Accessorys.Length ].spriteName = string.Format("{0}_Cos_{1}", strState, Additional_Acc );
-			CatSprites[ 6 + Accessorys.Length ].MakePixelPerfect();
+			CatSprites[ (int)CatSprite.Accessory_Start + Accessorys.Length ].spriteName = string.Format("{0}_Cos_{1}", strState, Additional_Acc );
+			CatSprites[ (int)CatSprite.Accessory_Start + Accessorys.Length ].MakePixelPerfect();
 		}
 	}
 
@@ -229,32 +229,32 @@ public class Cat : MonoBehaviour {
 		switch( eState )
 		{
 		case CatState.Walk:
-			CatSprites[2].gameObject.SetActive( true );
-			CatSprites[2].transform.localPosition = Vector3.zero;
-			CatSprites[2].transform.localRotation = Quaternion.identity;
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( true );
+			CatSprites[(int)CatSprite.Face].transform.localPosition = Vector3.zero;
+			CatSprites[(int)CatSprite.Face].transform.localRotation = Quaternion.identity;
 			break;
 		case CatState.Back: 
-			CatSprites[2].gameObject.SetActive( false );
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( false );
 			break;
 		case CatState.Grooming: 
-			CatSprites[2].gameObject.SetActive( true );
-			CatSprites[2].transform.localPosition = FaceTransform[0].localPosition;
-			CatSprites[2].transform.localRotation = FaceTransform[0].localRotation;
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( true );
+			CatSprites[(int)CatSprite.Face].transform.localPosition = FaceTransform[(int)CatFaceTransform.Grooming].localPosition;
+			CatSprites[(int)CatSprite.Face].transform.localRotation = FaceTransform[(int)CatFaceTransform.Grooming].localRotation;
 			break;
 		case CatState.Play: 
-			CatSprites[2].gameObject.SetActive( true );
-			CatSprites[2].transform.localPosition = FaceTransform[1].localPosition;
-			CatSprites[2].transform.localRotation = FaceTransform[1].localRotation;
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( true );
+			CatSprites[(int)CatSprite.Face].transform.localPosition = FaceTransform[(int)CatFaceTransform.Play].localPosition;
+			CatSprites[(int)CatSprite.Face].transform.localRotation = FaceTransform[(int)CatFaceTransform.Play].localRotation;
 			break;
 		case CatState.Sit: 
-			CatSprites[2].gameObject.SetActive( true );
-			CatSprites[2].transform.localPosition = FaceTransform[2].localPosition;
-			CatSprites[2].transform.localRotation = FaceTransform[2].localRotation;
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( true );
+			CatSprites[(int)CatSprite.Face].transform.localPosition = FaceTransform[(int)CatFaceTransform.Sit].localPosition;
+			CatSprites[(int)CatSprite.Face].transform.localRotation = FaceTransform[(int)CatFaceTransform.Sit].localRotation;
 			break;
 		case CatState.Sleep: 
-			CatSprites[2].gameObject.SetActive( true );
-			CatSprites[2].transform.localPosition = FaceTransform[3].localPosition;
-			CatSprites[2].transform.localRotation = FaceTransform[3].localRotation;
+			CatSprites[(int)CatSprite.Face].gameObject.SetActive( true );
+			CatSprites[(int)CatSprite.Face].transform.localPosition = FaceTransform[(int)CatFaceTransform.Sleep].localPosition;
+			CatSprites[(int)CatSprite.Face].transform.localRotation = FaceTransform[(int)CatFaceTransform.Sleep].localRotation;
 			break;
 		}
 	}

@@ -119,8 +119,8 @@ public class CatManager : MonoBehaviour
 
 		int iType = MonoSingleton<LocalDataManager>.instance.Current_IslandType_Get();
 		
-		// An island type of -1 falls back to 0.
-		m_cCatData.IslandType = (ELandType)( (iType != -1) ? iType : 0 );
+		// An island type of -1 falls back to Sand.
+		m_cCatData.IslandType = (ELandType)( (iType != (int)ELandType.None) ? iType : (int)ELandType.Sand );
 		
 		MonoSingleton<LocalDataManager>.instance.Island_CatInfo_Get( m_cCatData.IslandType, ref m_cCatData.listCatData);
 		

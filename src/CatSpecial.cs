@@ -22,8 +22,8 @@ public class CatSpecial : Cat {
 		// tween set 
 		SetCatTween();
 		
-		CatSprites[0].spriteName = strState;
-		CatSprites[0].MakePixelPerfect();
+		CatSprites[(int)CatSprite.Body].spriteName = strState;
+		CatSprites[(int)CatSprite.Body].MakePixelPerfect();
 	}
 
 	protected override string GetCatStateString()

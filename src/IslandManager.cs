@@ -298,7 +298,7 @@ public class IslandManager : MonoBehaviour
 
 		int iLastIsland = MonoSingleton<LocalDataManager>.instance.Current_IslandType_Get();
 		// -1 from storage means no island saved yet; the game then starts on Sand.
-		m_cIslandData.IslandType = (iLastIsland == -1) ? ELandType.Sand : (ELandType)iLastIsland;
+		m_cIslandData.IslandType = (iLastIsland == (int)ELandType.None) ? ELandType.Sand : (ELandType)iLastIsland;
 
 		GroundTexturePack = ResourcesManager.instance.GetLandTexturePack(m_cIslandData.IslandType);
 

@@ -72,7 +72,7 @@ public class LocalDataManager : MonoSingleton<LocalDataManager>
 	#region Island
 	public int Current_IslandType_Get()
 	{
-		return PlayerPrefs.GetInt(KEY_CURRENT_ISLAND, -1);
+		return PlayerPrefs.GetInt(KEY_CURRENT_ISLAND, (int)ELandType.None);
 	}
 
 	public void Current_IslandType_Set(int _iType)

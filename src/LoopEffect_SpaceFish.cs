@@ -16,9 +16,8 @@ public class LoopEffect_SpaceFish : LoopEffect
     {
         if (null != Img)
         {
-            // The integer overload excludes the upper bound, so only fish types 1 to 6 are picked;
-            // this relies on those enum values.
-            EFISH_TYPE fishType = (EFISH_TYPE)UnityEngine.Random.Range(1, 7);
+            // The integer overload excludes the upper bound, so only fish types 1 to 6 are picked.
+            EFISH_TYPE fishType = (EFISH_TYPE)UnityEngine.Random.Range((int)EFISH_TYPE.Type_1, (int)EFISH_TYPE.Type_7);
             Img.spriteName = GameDefine.GetFishSpriteName(fishType);
         }
     }

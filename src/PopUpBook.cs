@@ -130,9 +130,9 @@ public class PopUpBook : PopUp {
 				bAdoptable = true;
 				for( int i = 0; i < MonoSingleton<GameManager>.instance.IslandMgr.Buildings.Length; i++)
 				{
-					// A building counts as complete only at value 3; any other value in the array
+					// A building counts as complete only at F3; any other value in the array
 					// blocks adoption.
-					if( MonoSingleton<GameManager>.instance.IslandMgr.Buildings[i] == 3 ) continue;
+					if( MonoSingleton<GameManager>.instance.IslandMgr.Buildings[i] == (int)EBuildingFloor.F3 ) continue;
 					bAdoptable = false;
 				}
 			}

@@ -222,9 +222,9 @@ public class PopUpOption : PopUp
         MonoSingleton<LocalDataManager>.instance.Push_Set(temp);
         MonoSingleton<GameManager>.instance.LocalPushSetting();
 
-        // Notification id 1 is cancelled on every toggle, both when turning push on and when
+        // The Tui notification is cancelled on every toggle, both when turning push on and when
         // turning it off.
-        LocalNotification.CancelNotification(1);
+        LocalNotification.CancelNotification((int)PushNotification.Tui);
     }
 
     public void OnClick_ShakeEffect()

@@ -59,9 +59,9 @@ public class PopUpPurchaseComplete : PopUp
                 {
                     ProductImg.gameObject.SetActive(false);
                     SpecialProduct.SetActive(true);
-                    ProductExplain.text = Localization.Get("Skill_ChangePosition") + " " + string.Format(Localization.Get("ItemCount"), 30)+" "+Localization.Get("Get")+"\n"+
-                        Localization.Get("Skill_FishingRod") + " " + string.Format(Localization.Get("ItemCount"), 30)+" "+Localization.Get("Get")+"\n"+
-                        Localization.Get("Skill_FishingNets") + " " + string.Format(Localization.Get("ItemCount"), 30)+" "+Localization.Get("Get");
+                    ProductExplain.text = Localization.Get("Skill_ChangePosition") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount)+" "+Localization.Get("Get")+"\n"+
+                        Localization.Get("Skill_FishingRod") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount)+" "+Localization.Get("Get")+"\n"+
+                        Localization.Get("Skill_FishingNets") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount)+" "+Localization.Get("Get");
                 }
                 break;
             case EProductType.pearlbox_1:

@@ -42,9 +42,9 @@ public class PopUpSkillShop : PopUp
         SkillContents[1].text = Localization.Get("Skill_FishingRod") + " " + string.Format(Localization.Get("ItemCount"), 1);
         SkillContents[2].text = Localization.Get("Skill_FishingNets") + " " + string.Format(Localization.Get("ItemCount"), 1);
 
-        SkillContents[3].text = Localization.Get("Skill_ChangePosition") + " " + string.Format(Localization.Get("ItemCount"), 30);
-        SkillContents[4].text = Localization.Get("Skill_FishingRod") + " " + string.Format(Localization.Get("ItemCount"), 30);
-        SkillContents[5].text = Localization.Get("Skill_FishingNets") + " " + string.Format(Localization.Get("ItemCount"), 30);
+        SkillContents[3].text = Localization.Get("Skill_ChangePosition") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount);
+        SkillContents[4].text = Localization.Get("Skill_FishingRod") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount);
+        SkillContents[5].text = Localization.Get("Skill_FishingNets") + " " + string.Format(Localization.Get("ItemCount"), GameDefine.SpecialSkillBoxAmount);
     }
 
     public void OnClick_BuyFishSwap()

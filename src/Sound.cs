@@ -4,7 +4,7 @@ public enum Sound_BGM
 }
 
 /// <summary>
-/// Numbered sounds are contiguous: meow1 to meow3 are 5 to 7, bubble1 to bubble4 are 10 to 13, and
+/// Numbered sounds are contiguous: meow1 to meow3 are 7 to 9, bubble1 to bubble4 are 10 to 13, and
 /// wave1 to wave5 are 14 to 18.
 /// </summary>
 public enum Sound_Fx

@@ -69,9 +69,9 @@ public class UIMenu : MonoBehaviour
 
             for (int i = 0; i < MonoSingleton<GameManager>.instance.IslandMgr.Buildings.Length; ++i)
             {
-                // The flag stays true only if every building reads 3; an empty list also leaves it
+                // The flag stays true only if every building reads F3; an empty list also leaves it
                 // true.
-                if (MonoSingleton<GameManager>.instance.IslandMgr.Buildings[i] != 3)
+                if (MonoSingleton<GameManager>.instance.IslandMgr.Buildings[i] != (int)EBuildingFloor.F3)
                 {
                     isUpdateFinBuilding = false;
                 }
