@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK types (Facebook.Unity) that the first commit names; nothing calls them.
+// Stand-in for the Facebook SDK types (Facebook.Unity) that the game names; nothing calls them.
 namespace Facebook.Unity
 {
 	public class AccessToken

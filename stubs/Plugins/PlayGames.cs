@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games' Java binding types (Com.Google.Android.Gms.*) that the first commit names; nothing calls them.
+// Stand-in for Google Play Games' Java binding types (Com.Google.Android.Gms.*) that the game names; nothing calls them.
 namespace Com.Google.Android.Gms.Common.Api
 {
 	public class Status

@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy SDK types (TapjoyUnity) that the first commit names.
+// Stand-in for the Tapjoy SDK types (TapjoyUnity) that the game names.
 using System;
 using TapjoyUnity.Internal.UnityCompat;
 
